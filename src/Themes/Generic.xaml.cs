@@ -409,8 +409,8 @@ namespace Calvirel.BrabeLor.CustomerControls
                 // the two swap places.
                 if (sourceGuid == elementItem.UniqueID)
                 {
-                    // The new start is the pointer position minus the grab offset, for example a
-                    // drop at 150 after a grab at 30 places the clip at 120.
+                    // The clip moves by the pointer position minus the grab offset, both in the
+                    // clip's own pixels, for example a drop at 150 after a grab at 30 moves it 120.
                     location = e.GetPosition(element).X - offset;
                 
                     TimelineManager.MoveItemLocation(elementItem, location, true);
