@@ -71,16 +71,16 @@ namespace Calvirel.BrabeLor.CustomerControls
             {
                 if (m_shouldStopUpdate)
                     return;
-                // The bitmap is created once from the first frame's size; later frames of another
-                // size are not resized.
-                if (this.m_videoStream == null)
+                // The bitmap is created from the first frame's size, and made again, with the old
+                // view and section released, when a mapped frame comes with another valid size.
+                if (this.m_videoStream == null || (m_map != IntPtr.Zero && width > 0 && height > 0 && (width != m_width || height != m_height)))
                 {
+                    this.Dispose();
                     this.CreateImage(buffer, bufferSize, width, height);
                 }
                 if (m_map != IntPtr.Zero)
                 {
-                    // Copies bufferSize bytes into a view sized for the first frame, so each frame
-                    // must not be larger than that view.
+                    // Copies bufferSize bytes into a view sized for this frame's width and height.
                     CopyMemory(m_map, buffer, Convert.ToInt32(bufferSize));
                     m_videoStream.Invalidate();
                 }
@@ -118,18 +118,20 @@ namespace Calvirel.BrabeLor.CustomerControls
 
         #region Dispose
         /// <summary>
-        /// Releases the view and section, but does not reset the handles to zero, so a second call
-        /// releases them again.
+        /// Releases the view and section and resets the handles to zero, so frames still queued
+        /// copy nothing and a second call releases nothing.
         /// </summary>
         public void Dispose()
         {
             if (m_map != IntPtr.Zero)
             {
                 UnmapViewOfFile(m_map);
+                m_map = IntPtr.Zero;
             }
             if (m_section != IntPtr.Zero)
             {
                 CloseHandle(m_section);
+                m_section = IntPtr.Zero;
             }
         }
         #endregion
