@@ -94,9 +94,12 @@ namespace Calvirel.BrabeLor.CustomerControls
                 string message = ex.Message;
             }
 
-            // Throws if the base has not created its auto tooltip, which depends on
-            // AutoToolTipPlacement being set.
-            this.AutoToolTip.Content = content;
+            // The base creates its auto tooltip only when AutoToolTipPlacement is set; without it
+            // there is no tooltip to fill.
+            if (this.AutoToolTip != null)
+            {
+                this.AutoToolTip.Content = content;
+            }
         }
 
         private ToolTip AutoToolTip
