@@ -255,8 +255,8 @@ namespace Calvirel.BrabeLor.CustomerControls
             if (sender is Border)
             {
                 Border element = sender as Border;
-                // A zero left border marks a timeline item that must not be dragged, so the next
-                // mouse move does not start a drag.
+                // A zero left border marks a timeline item that must not be dragged, so no mouse
+                // move of this press starts a drag.
                 this.allowInvoke = element.BorderThickness.Left == 0 ? false : true;
             }
         }
@@ -275,9 +275,6 @@ namespace Calvirel.BrabeLor.CustomerControls
                 {
                     DoDragDrop(sender, e);
                 }
-                // Set back to true after each pressed move, so only the first move after pressing
-                // a zero-border item is skipped.
-                allowInvoke = true;
             }
             e.Handled = true;
         }
@@ -626,10 +623,13 @@ namespace Calvirel.BrabeLor.CustomerControls
             // Removes the characters that a Windows file name cannot contain, so the name the user
             // types stays usable.
             string str = checkInvalid(aux.Text);
-            aux.Text = str;
-            // Setting Text moves the caret back to the start, so it is put at the end again to let
-            // typing go on.
-            aux.SelectionStart = aux.Text.Length;
+            // Text is set only when characters were removed; setting it moves the caret back to
+            // the start, so it is put at the end again to let typing go on.
+            if (str != aux.Text)
+            {
+                aux.Text = str;
+                aux.SelectionStart = aux.Text.Length;
+            }
         }
 
         string[] invalidNames = new String[] { "/", "\\", ":", "*", "?", "<", ">", "|", "\"" };
