@@ -78,11 +78,13 @@ namespace Calvirel.BrabeLor.CustomerControls
 
         protected override void OnPreviewKeyUp(KeyEventArgs e)
         {
-            // Any key release ends the move, even keys other than the arrows.
+            // Any key release ends the move, even keys other than the arrows; only a move begun by
+            // an arrow press since the last release is committed.
+            bool moving = key != Key.None;
             isUp = true;
             key = Key.None;
             IMovieElement movieElement = this.SelectedItem as IMovieElement;
-            if (movieElement != null && startTime != movieElement.ReferenceStartTime)
+            if (moving && movieElement != null && startTime != movieElement.ReferenceStartTime)
             {
                 // The offset is old start minus new start; a move 4 units right gives -4.
                 TimelineLibraryManager.GetInstance().UpdateItemLeftCompleted(movieElement, startTime - movieElement.ReferenceStartTime);
