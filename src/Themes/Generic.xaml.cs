@@ -35,7 +35,7 @@ namespace Calvirel.BrabeLor.CustomerControls
         /// Holds the library ScrollViewer found when a drag enters an edge rectangle; the scroll
         /// tick handlers cast it to ScrollViewer, so it must be replaced before a timer starts.
         /// </summary>
-        FrameworkElement element = new FrameworkElement();
+        FrameworkElement libraryScrollViewer = new FrameworkElement();
         private WindowScaleConverter m_scaleConverter = new WindowScaleConverter();
         /// <summary>
         /// library item in mouse up event
@@ -545,13 +545,13 @@ namespace Calvirel.BrabeLor.CustomerControls
 
         }
 
-        private void Rectangle_DragEngter(object sender, DragEventArgs e)
+        private void Rectangle_DragEnter(object sender, DragEventArgs e)
         {
             LibraryName sourceLibraryName = (LibraryName)e.Data.GetData("Type");
             FrameworkElement rect = sender as FrameworkElement;
             // The ScrollViewer is looked up again on every edge enter, because each list template
             // has its own viewer.
-            element = GetTemplateChildByName(((Rectangle)rect).TemplatedParent, "LibraryScrollviewer");
+            libraryScrollViewer = GetTemplateChildByName(((Rectangle)rect).TemplatedParent, "LibraryScrollviewer");
             
             
             if (SelectDragObject(sourceLibraryName))
@@ -607,12 +607,12 @@ namespace Calvirel.BrabeLor.CustomerControls
         
         private void ScrollUpTimedEvent(object sender, EventArgs e)
         {
-            ScrollViewer sv=(ScrollViewer)element ;
+            ScrollViewer sv=(ScrollViewer)libraryScrollViewer ;
             sv.ScrollToVerticalOffset(sv.VerticalOffset +dTimerStep);
         }
         private void ScrollDownTimedEvent(object sender, EventArgs e)
         {
-            ScrollViewer sv = (ScrollViewer)element;
+            ScrollViewer sv = (ScrollViewer)libraryScrollViewer;
             sv.ScrollToVerticalOffset(sv.VerticalOffset - dTimerStep);
         }
 
