@@ -376,8 +376,8 @@ namespace Calvirel.BrabeLor.CustomerControls
             Guid sourceGuid = new Guid(e.Data.GetData("Guid").ToString());
             LibraryName sourceLibraryName = (LibraryName)e.Data.GetData("Type");
             double offset = (double)e.Data.GetData("Offset");
-            TimelineLibraryManager TimelineLibrary = TimelineLibraryManager.GetInstance();
-            e.Effects = TimelineLibrary.GetDragDropEffectOnItem(sourceLibraryName, sourceGuid, elementItem.LibraryType, elementItem.UniqueID, e.AllowedEffects);
+            TimelineLibraryManager TimelineManager = TimelineLibraryManager.GetInstance();
+            e.Effects = TimelineManager.GetDragDropEffectOnItem(sourceLibraryName, sourceGuid, elementItem.LibraryType, elementItem.UniqueID, e.AllowedEffects);
             // The drag image helper is told about the drop only when the target is the dragged
             // item itself, the same condition DragEnter and DragOver use.
             if (elementItem.UniqueID == sourceGuid)
@@ -385,7 +385,6 @@ namespace Calvirel.BrabeLor.CustomerControls
                 DropTargetHelper.Drop(e.Data, e.GetPosition(element), e.Effects);
             }
 
-            TimelineLibraryManager TimelineManager = TimelineLibraryManager.GetInstance();
             // Copy means the source came from a collection library, so a new timeline item is
             // inserted at the target instead of an existing one being moved.
             if (e.Effects == DragDropEffects.Copy)
@@ -441,7 +440,7 @@ namespace Calvirel.BrabeLor.CustomerControls
         private void Thumb_DragStarted(object sender, DragStartedEventArgs e)
         {
             Thumb element = sender as Thumb;
-            Panel item = element.Parent as Panel;
+            Panel panel = element.Parent as Panel;
             IMovieElement itemElement = element.DataContext as IMovieElement;
             TimelineLibraryManager timelinemanager = TimelineLibraryManager.GetInstance();
 
@@ -451,7 +450,7 @@ namespace Calvirel.BrabeLor.CustomerControls
             // DragCompleted can work out how far this resize moved the stop time.
             element.Tag = itemElement.ReferenceStopTime;
 
-            item.Tag = oldValues;
+            panel.Tag = oldValues;
             e.Handled = true;
 
 
@@ -465,9 +464,9 @@ namespace Calvirel.BrabeLor.CustomerControls
             TimelineLibraryManager Manager = TimelineLibraryManager.GetInstance();
             // Called for every drag delta with the change since the last event; a null result is
             // taken to mean nothing changed, and then the timeline width is left as it is.
-            ArrayList xmlNode = Manager.UpdateItemWidth(item.UniqueID, item.LibraryType, e.HorizontalChange, null);
+            ArrayList changedClips = Manager.UpdateItemWidth(item.UniqueID, item.LibraryType, e.HorizontalChange, null);
 
-            if (xmlNode != null)
+            if (changedClips != null)
             {
                 //when drop adjust timeline width
                 TimeLineControlManager.GetInstance().SetTimeLineWidth(Manager.GetMaxValue());
@@ -478,12 +477,12 @@ namespace Calvirel.BrabeLor.CustomerControls
         private void Thumb_DragCompleted(object sender, DragCompletedEventArgs e)
         {
             Thumb element = sender as Thumb;
-            Panel item = element.Parent as Panel;
+            Panel panel = element.Parent as Panel;
             IMovieElement itemElement = element.DataContext as IMovieElement;
             // Drag start stored the stop time here; the cast throws if the Tag is null, so this
             // handler relies on DragStarted having run on the same Thumb.
             TimeSpan oldStopTime = (TimeSpan)element.Tag;
-            ArrayList lstOldValues = item.Tag as ArrayList;
+            ArrayList lstOldValues = panel.Tag as ArrayList;
             //this if is quite important, it will prevent the until misbehavior. after deleting the items
             {
                 // The panel Tag can be null when drag start did not store a list, so an empty list
@@ -512,7 +511,7 @@ namespace Calvirel.BrabeLor.CustomerControls
             }
             // Both Tags are cleared so the next resize cannot reuse stale undo data.
             element.Tag = null;
-            item.Tag = null;
+            panel.Tag = null;
             e.Handled = true;
         }
         private void Thumb_MouseMove(object sender, MouseEventArgs e)
@@ -548,10 +547,10 @@ namespace Calvirel.BrabeLor.CustomerControls
         private void Rectangle_DragEnter(object sender, DragEventArgs e)
         {
             LibraryName sourceLibraryName = (LibraryName)e.Data.GetData("Type");
-            FrameworkElement rect = sender as FrameworkElement;
+            Rectangle rect = sender as Rectangle;
             // The ScrollViewer is looked up again on every edge enter, because each list template
             // has its own viewer.
-            libraryScrollViewer = GetTemplateChildByName(((Rectangle)rect).TemplatedParent, "LibraryScrollviewer");
+            libraryScrollViewer = GetTemplateChildByName(rect.TemplatedParent, "LibraryScrollviewer");
             
             
             if (SelectDragObject(sourceLibraryName))
@@ -566,15 +565,15 @@ namespace Calvirel.BrabeLor.CustomerControls
                 TimerClock.Interval = TimeSpan.FromSeconds(0.01);
                 // The top rectangle lowers the vertical offset and scrolls up; the other one
                 // raises it and scrolls down.
-                if (((Rectangle)rect).Name == "retTop")
+                if (rect.Name == "retTop")
                 {
                     TimerClock.IsEnabled = true;
-                    TimerClock.Tick += new EventHandler(ScrollDownTimedEvent);
+                    TimerClock.Tick += new EventHandler(ScrollUpTimedEvent);
                 }
                 else
                 {
                     TimerClock.IsEnabled = true;
-                    TimerClock.Tick += new EventHandler(ScrollUpTimedEvent);
+                    TimerClock.Tick += new EventHandler(ScrollDownTimedEvent);
                 }
             }
             e.Handled = true;
@@ -605,12 +604,12 @@ namespace Calvirel.BrabeLor.CustomerControls
             return null;
         }
         
-        private void ScrollUpTimedEvent(object sender, EventArgs e)
+        private void ScrollDownTimedEvent(object sender, EventArgs e)
         {
             ScrollViewer sv=(ScrollViewer)libraryScrollViewer ;
             sv.ScrollToVerticalOffset(sv.VerticalOffset +dTimerStep);
         }
-        private void ScrollDownTimedEvent(object sender, EventArgs e)
+        private void ScrollUpTimedEvent(object sender, EventArgs e)
         {
             ScrollViewer sv = (ScrollViewer)libraryScrollViewer;
             sv.ScrollToVerticalOffset(sv.VerticalOffset - dTimerStep);
