@@ -89,9 +89,8 @@ namespace Calvirel.BrabeLor.CustomerControls
                 content = TimeValue.ToString();
                 content = SelfDefineConvert.FormatString(content, 3);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                string message = ex.Message;
             }
 
             // The base creates its auto tooltip only when AutoToolTipPlacement is set; without it
