@@ -95,9 +95,10 @@ namespace Calvirel.BrabeLor.CustomerControls
 
             // The base creates its auto tooltip only when AutoToolTipPlacement is set; without it
             // there is no tooltip to fill.
-            if (this.AutoToolTip != null)
+            ToolTip toolTip = this.AutoToolTip;
+            if (toolTip != null)
             {
-                this.AutoToolTip.Content = content;
+                toolTip.Content = content;
             }
         }
 
